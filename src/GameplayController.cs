@@ -17,7 +17,7 @@ public class GameplayController : MonoBehaviour
     public GameObject BlackOut;
     public int levelno;
     //-------GamePlay Completed Screen and Faild Screen Scripts
-    public GameplayScreensHandler gpControllerMain;
+    public GameManager gpControllerMain;
 
     public Text ObjectiveText;
     public GameObject Objective;
@@ -38,7 +38,7 @@ public class GameplayController : MonoBehaviour
         // routesCrontroller.Routes is indexed by level number; every other route is deactivated.
         route = routesCrontroller.Routes;
         levelno = PlayerPrefs.GetInt("SelectedLevel");
-        gpControllerMain = FindObjectOfType<GameplayScreensHandler>();
+        gpControllerMain = FindObjectOfType<GameManager>();
         PPH = FindObjectOfType<PassengerPickHandler>();
         DH = FindObjectOfType<DestinationHandler>();
         initRoutes(levelno);
@@ -154,38 +154,38 @@ public class GameplayController : MonoBehaviour
 
     public void PauseBtn()
     {
-        gpControllerMain.PauseButtonPressed();
+        gpControllerMain.pauseGame();
     }
 
     public void LevelComplete()
     {
-        GameplayScreensHandler.LevelDidCompleted();
+        gpControllerMain.levelComplete();
     }
 
     public void LevelFailed()
     {
-        GameplayScreensHandler.LevelDidFailed();
+        gpControllerMain.levelFailed();
     }
 
     public void NextLevelBtn()
     {
-        gpControllerMain.NextLevelButtonPressed();
+        gpControllerMain.nextLevel();
     }
 
     public void ReplayBtn()
     {
-        gpControllerMain.RestartButtonPressed();
+        gpControllerMain.restartGame();
         AdInitializer.ShowGameStartedAdd();
     }
 
     public void ResumeBtn()
     {
-        gpControllerMain.ResumeButtonPressed();
+        gpControllerMain.resumeGame();
     }
 
     public void HomeBtn()
     {
-        gpControllerMain.HomeButtonPressed();
+        gpControllerMain.backToMain();
         AdInitializer.ShowBackToMainMenuScreenAdd();
     }
 
