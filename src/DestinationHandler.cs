@@ -185,6 +185,7 @@ public class DestinationHandler : MonoBehaviour
         {
             Done = false;
             Debug.Log("Game Over");
+            gpController.LevelFailed();
         }
     }
 }

@@ -382,7 +382,44 @@ public class EnviormentSetting : MonoBehaviour
     }
     public void GreenEnviorment()
     {
-
+        Rain.SetActive(false);
+        INNERRain.SetActive(false);
+        Snow.SetActive(false);
+        INNERSnow.SetActive(false);
+        RenderSettings.fog = false;
+        RenderSettings.skybox = sunny;
+        for (int i = 0; i < Road.Length; i++)
+        {
+            Road[i].GetComponent<Renderer>().material = GreenRoad;
+        }
+        for (int i = 0; i < Ground.Length; i++)
+        {
+            Ground[i].GetComponent<Renderer>().material = GreenGround;
+        }
+        for (int i = 0; i < Trees.Length; i++)
+        {
+            Trees[i].GetComponent<Renderer>().material = GreenTrees;
+        }
+        for (int i = 0; i < Wood.Length; i++)
+        {
+            Wood[i].GetComponent<Renderer>().material = GreenWood;
+        }
+        for (int i = 0; i < ParkingArea.Length; i++)
+        {
+            ParkingArea[i].GetComponent<Renderer>().material = GreenParkingArea;
+        }
+        for (int i = 0; i < RoadEnd.Length; i++)
+        {
+            RoadEnd[i].GetComponent<Renderer>().material = GreenRoadEnd;
+        }
+        for (int i = 0; i < Rocks.Length; i++)
+        {
+            Rocks[i].GetComponent<Renderer>().material = GreenRocks;
+        }
+        for (int i = 0; i < Homes.Length; i++)
+        {
+            Homes[i].GetComponent<Renderer>().material = GreenHomes;
+        }
     }
     public void SnowEnviorment()
     {

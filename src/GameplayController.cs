@@ -56,6 +56,7 @@ public class GameplayController : MonoBehaviour
     public void ObjectiveTextDisplay()
     {
         Objective.SetActive(true);
+        ObjectiveTexts(levelno);
 
         // Gameplay stays frozen until HideO restores time scale 1 once the objective is dismissed.
         Time.timeScale = 0;

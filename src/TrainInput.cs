@@ -29,6 +29,7 @@ public class TrainInput : MonoBehaviour {
 
 
 
+        myVehicle = vehicleNum;
         Debug.LogError("vehicle number selected" + vehicleNum);
         // The joint couples the train to the same engine that was left active.
         MyJointThing.GetComponent<ConfigurableJoint>().connectedBody = engine[vehicleNum];
@@ -52,5 +53,7 @@ public class TrainInput : MonoBehaviour {
     void Update() {
         ForwardInput = speedSlider.value;
         SteerInput = Input.GetAxis("Horizontal");
+        // The active engine runs ForwardInput units per second along its forward direction.
+        engine[myVehicle].velocity = engine[myVehicle].transform.forward * ForwardInput;
     }
 }
