@@ -138,6 +138,7 @@ namespace UnityEngine
             parent?.children.Remove(this);
             parent = p;
             p?.children.Add(this);
+            if (p) Engine.Report(name + " now in " + p.name);
         }
     }
 
