@@ -28,6 +28,8 @@ public static class Play
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        // A press lands in a frame, after that frame's Start calls, and takes effect by the next.
+        Engine.Step();
         try
         {
             switch (words[0])
@@ -38,6 +40,8 @@ public static class Play
                 case "wait": Engine.Run(Number(words[1])); return;
                 default: Console.WriteLine(Usage); return;
             }
+            // The frame that takes the press, and one more, so that a scene it loads has started.
+            Engine.Step();
             Engine.Step();
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)

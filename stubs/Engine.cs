@@ -95,6 +95,7 @@ namespace UnityEngine
             coroutines.Clear();
             loads.Clear();
             touching.Clear();
+            RenderSettings.Reset();
             building = true;
             scenes[loadedIndex].build();
             building = false;

@@ -239,6 +239,9 @@ namespace UnityEngine
         static bool fogOn;
         static float density;
         static Material sky;
+
+        // Each scene starts with its own settings: no fog and no sky.
+        internal static void Reset() { fogOn = false; sky = null; }
         public static bool fog { get => fogOn; set { fogOn = value; Engine.Report("fog " + (value ? "on" : "off")); } }
         public static float fogDensity { get => density; set { density = value; Engine.Report("fog density " + value); } }
         public static Material skybox { get => sky; set { sky = value; Engine.Report("sky " + value?.name); } }
