@@ -40,8 +40,12 @@ static class Game
     public static void Boarded()
     {
         Level();
-        Do("click GameplayController.HideO", "click GameplayController.OpenDoor", "wait 12");
+        Board();
     }
+
+    /// <summary>Dismisses the objective, opens the door and waits for boarding.</summary>
+    public static void Board() =>
+        Do("click GameplayController.HideO", "click GameplayController.OpenDoor", "wait 12");
 
     public static void Drive(float speed)
     {

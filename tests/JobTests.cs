@@ -97,7 +97,7 @@ public class JobTests
         PlayerPrefs.SetInt("MySelectedVehicleNum", 2);
         Open(Scenes.Level);
         var input = Find<TrainInput>();
-        Do("click GameplayController.HideO", "click GameplayController.OpenDoor", "wait 12");
+        Board();
         Assert.Equal(new[] { false, false, true }, input.engine.Select(e => e.gameObject.activeSelf));
         Assert.Equal(input.engine[2], input.MyJointThing.GetComponent<ConfigurableJoint>().connectedBody);
 

@@ -60,7 +60,7 @@ public class RuleTests
         Level();
         var pick = Find<PassengerPickHandler>();
         pick.Characters[2].GetComponent<NavMeshAgent>().speed = 0;
-        Do("click GameplayController.HideO", "click GameplayController.OpenDoor", "wait 12");
+        Board();
         Assert.True(pick.MyCamera.activeSelf);
         Assert.False(Gameplay.TrainControls.activeSelf);
     }
