@@ -32,9 +32,12 @@ public class GameplayController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Resetting this flag on every Start means the door help always shows, whatever the close
-        // handler stored.
-        PlayerPrefs.SetInt("MyHelpFirstTimeDoor", 0);
+        // Set to 0 only when the key is absent, so the door help shows until its close handler
+        // stores 7.
+        if (!PlayerPrefs.HasKey("MyHelpFirstTimeDoor"))
+        {
+            PlayerPrefs.SetInt("MyHelpFirstTimeDoor", 0);
+        }
         // routesCrontroller.Routes is indexed by level number; every other route is deactivated.
         route = routesCrontroller.Routes;
         levelno = PlayerPrefs.GetInt("SelectedLevel");
