@@ -102,6 +102,8 @@ public class EnviormentSetting : MonoBehaviour
         changeTankers();
         SelectedWeather();
         SelectedEnv();
+        SelectedTrain();
+        SelectedTanks();
         // Sound is applied after weather. Rain audio started by RainFalling still plays, but is
         // silent while the listener volume is 0.
         SoundSettings();
@@ -231,12 +233,26 @@ public class EnviormentSetting : MonoBehaviour
 		// The renderer needs at least two material slots. Only the main texture of slot 1 is
 		// swapped; the other properties of that material stay.
 		steamEnginePart.GetComponent<Renderer>().materials[1].SetTexture("_MainTex", Default_Steam.GetTexture("_MainTex"));
+        if (GameManager.currentCam == 4)
+        {
+            db_brown.SetActive(false);
+            db_blue.SetActive(false);
+            db_defaultSteam.SetActive(true);
+            db_steam.SetActive(false);
+        }
     }
     public void RustIronSteamEngine()
     {
         SteamEngine.SetActive(true);
         engineTrain.SetActive(false);
 		steamEnginePart.GetComponent<Renderer>().materials[1].SetTexture("_MainTex", RustIron_Steam.GetTexture("_MainTex"));
+        if (GameManager.currentCam == 4)
+        {
+            db_brown.SetActive(false);
+            db_blue.SetActive(false);
+            db_defaultSteam.SetActive(false);
+            db_steam.SetActive(true);
+        }
     }
     public void BlueTrain()
     {
