@@ -83,8 +83,6 @@ public class GameManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        int selectedVehicle = PlayerPrefs.GetInt("MySelectedVehicleNum");
-
         LoadingScreen.SetActive(false);
         // Sets "1stLogin" to 0 only when the key is absent, so an existing value is never
         // overwritten.
@@ -107,7 +105,6 @@ public class GameManager : MonoBehaviour
 
     public void CloseHelp()
     {
-        int levelForHelp = PlayerPrefs.GetInt("SelectedLevel");
     }
 
     public void closeRaceBTN()
