@@ -16,7 +16,6 @@ public class LoadingManager : MonoBehaviour
     public GameObject Fact3;
     public GameObject Fact4;
     public GameObject Fact5;
-    private float num;
 
     // Use this for initialization
     void Start()
