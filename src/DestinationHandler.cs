@@ -126,10 +126,10 @@ public class DestinationHandler : MonoBehaviour
     public void SetCoinsAnim()
     {
         // A missing key reads as 0. Each award adds 700, e.g. 1200 becomes 1900.
-        int gc = PlayerPrefs.GetInt("TotalCoins");
-        gc += 700;
-        PlayerPrefs.SetInt("TotalCoins",gc);
-        Debug.Log("Now total coins are "+gc);
+        int totalCoins = PlayerPrefs.GetInt("TotalCoins");
+        totalCoins += 700;
+        PlayerPrefs.SetInt("TotalCoins",totalCoins);
+        Debug.Log("Now total coins are "+totalCoins);
         coin1.SetActive(true);
         coin2.SetActive(true);
         coin1.GetComponent<Animator>().enabled = true;
